@@ -94,6 +94,11 @@ namespace JALDEFEN.BSGeom_3D
             }
         }
 
+        ~BSDT_3D()
+        {
+            Dispose(false);
+        }
+
         public void Dispose()
         {
             Dispose(true);
