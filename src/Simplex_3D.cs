@@ -1,8 +1,8 @@
 namespace JALDEFEN.BSGeom_3D
 {
     /// <summary>
-    /// One tetrahedron: iv0 to iv3 hold its four vertex indices, and pnb0 to pnb3 the neighbours
-    /// across the faces opposite them (uint.MaxValue on the hull).
+    /// One tetrahedron: iv0 to iv3 hold its four vertex indices, and pnbK is the neighbour across
+    /// the face opposite ivK (uint.MaxValue on the hull).
     /// </summary>
     public struct Simplex_3D
     {
